@@ -112,14 +112,14 @@ static class Scenes {
 		levels.click = Clip("click");
 	}
 
-	// Every level has two stops, each with [0] a waiting passenger, [1] its pickup marker and [2] its hidden drop-off marker.
+	// Each level lies 100 to the right of the one before; it has two stops, each with [0] a waiting passenger, [1] its pickup marker and [2] its hidden drop-off marker.
 	static void GamePlay() {
 		var manager = Obj("Game Manager").AddComponent<GameManager>();
 		manager.spawnPoint = Obj("Spawn Points");
 		manager.parkingPoint = Obj("Parking Points");
 		for (int level = 1; level <= 10; level++) {
-			Obj("Spawn " + level, manager.spawnPoint);
-			var parkings = Obj("Level " + level, manager.parkingPoint);
+			Place(Obj("Spawn " + level, manager.spawnPoint), 100 * (level - 1), 0);
+			var parkings = Place(Obj("Level " + level, manager.parkingPoint), 100 * (level - 1), 0);
 			for (int stop = 0; stop < 2; stop++) {
 				var parking = Place(Obj("Stop " + (stop + 1), parkings), 0, 100 * stop);
 				var passenger = Place(Obj("Passenger", parking, true, "Passengers"), 4, 20);

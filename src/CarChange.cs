@@ -76,12 +76,10 @@ public class CarChange : MonoBehaviour {
 		}
 	}
 	void showDialogs(){
-		// Strictly more cash than the price is needed here, while unlockFunction accepts an equal
-		// amount. With price 500 and a balance of 500, this branch is skipped and the
-		// insufficient-cash dialog shows.
-		if (activeObjectIdx ==1 && PlayerPrefs.GetInt("TotalEarning") > Vehicle2Price && PlayerPrefs.GetInt("Vehicle2")==0) {
+		// A balance equal to the price is enough, as in unlockFunction.
+		if (activeObjectIdx ==1 && PlayerPrefs.GetInt("TotalEarning") >= Vehicle2Price && PlayerPrefs.GetInt("Vehicle2")==0) {
 			unlockFunction ();
-		}else if (activeObjectIdx ==2 && PlayerPrefs.GetInt("TotalEarning") > Vehicle3Price && PlayerPrefs.GetInt("Vehicle3")==0) {
+		}else if (activeObjectIdx ==2 && PlayerPrefs.GetInt("TotalEarning") >= Vehicle3Price && PlayerPrefs.GetInt("Vehicle3")==0) {
 			unlockFunction ();
 		}
 		else{
@@ -106,14 +104,15 @@ public class CarChange : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Only index 1 can come out locked here. Index 0 always stays unlocked, and other indices are
-	/// never marked locked.
+	/// Index 0 always stays unlocked; indices 1 and 2 stay locked until bought.
 	/// </summary>
 	void setLocks(){
 		isLocked = false;
 		if (activeObjectIdx == 0 && PlayerPrefs.GetInt ("Vehicle1") == 0) {
 			isLocked = false;
 		}if (activeObjectIdx == 1 && PlayerPrefs.GetInt ("Vehicle2") == 0) {
+			isLocked = true;
+		}if (activeObjectIdx == 2 && PlayerPrefs.GetInt ("Vehicle3") == 0) {
 			isLocked = true;
 		}
 	}

@@ -151,7 +151,7 @@ public class HoodScript : MonoBehaviour
 				PlayerPrefs.SetString ("GameOver", "TimeUp");
 				SceneManager.LoadScene ("Game Over");
 			}
-		}if (gameOver) {
+		}else if (gameOver) {
 			PlayerPrefs.SetInt("Earning",0);
 			PlayerPrefs.SetInt("Time",0);
 			PlayerPrefs.SetString ("GameOver", "Crash"); 		
