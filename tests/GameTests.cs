@@ -154,6 +154,14 @@ public class GameTests {
 	}
 
 	[Fact]
+	public void AScriptsErrorIsLoggedAndTheGameGoesOn() {
+		Start(("UnlockedLevel", 11));
+		var screen = Play("tap Next", "wait 0.02", "show");
+		Assert.Contains(screen, line => line.StartsWith("error: IndexOutOfRangeException"));
+		Assert.Contains("Level 10", screen);
+	}
+
+	[Fact]
 	public void TheChosenBusStandsAtTheLevelsSpawnWithTheFirstPassenger() {
 		var screen = PlayLevel(3, 2);
 		Assert.Contains("Bus 2 at 200.0 0.0 0.0 heading 0", screen);

@@ -96,8 +96,8 @@ namespace UnityEngine {
 			}
 		}
 
-		internal static IEnumerable<T> Active<T>() {
-			return components.OfType<T>().Where(component => (component as Component).gameObject.activeInHierarchy);
+		internal static IEnumerable<T> Active<T>() where T : Component {
+			return components.OfType<T>().Where(component => component.gameObject.activeInHierarchy);
 		}
 
 		internal static double Due(float seconds) {
