@@ -101,7 +101,7 @@ public static class Host {
 		if (button != null && !button.interactable) line += " (can't tap)";
 		var position = obj.transform.position;
 		if (placed.Contains(obj.tag)) line += FormattableString.Invariant($" at {position.x:0.0} {position.y:0.0} {position.z:0.0} heading {obj.transform.eulerAngles.y:0}");
-		if (Math.Abs(obj.transform.localPosition.x) >= 500) line += " (off screen)";
+		if (obj.transform.parent?.gameObject.name == "Canvas" && Math.Abs(obj.transform.localPosition.x) >= 500) line += " (off screen)";
 		Debug.Log(line);
 		foreach (var child in obj.transform.children) {
 			Show(child.gameObject, indent + "  ");

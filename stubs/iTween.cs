@@ -64,7 +64,7 @@ public class iTween : MonoBehaviour {
 		get { return Equals(args["looptype"], LoopType.pingPong); }
 	}
 
-	Vector3 value {
+	Vector3 current {
 		get { return kind != "move" ? transform.localScale : Equals(args["islocal"], true) ? transform.localPosition : transform.position; }
 		set {
 			if (kind != "move") transform.localScale = value;
@@ -75,7 +75,7 @@ public class iTween : MonoBehaviour {
 
 	// Replaces a running tween of the same kind, unless that one asks for the same values: then it goes on and this one ends.
 	void Begin() {
-		from = value;
+		from = current;
 		to = kind == "punch" ? new Vector3(Arg("x", 0), Arg("y", 0), Arg("z", 0)) : new Vector3(Arg("x", from.x), Arg("y", from.y), Arg("z", from.z));
 		foreach (var other in gameObject.components.OfType<iTween>().Where(other => other.running && other.kind == kind).ToList()) {
 			if (other.to.Equals(to) && other.pingPong == pingPong) {
@@ -100,9 +100,9 @@ public class iTween : MonoBehaviour {
 		float t = (elapsed - delay) / time;
 		t = pingPong ? 1 - Math.Abs(t % 2 - 1) : Math.Min(t, 1);
 		if (kind == "punch") {
-			value = from + to * (MathF.Sin(t * MathF.PI * 4) * (1 - t));
+			current = from + to * (MathF.Sin(t * MathF.PI * 4) * (1 - t));
 		} else {
-			value = from + (to - from) * (Equals(args["easetype"], EaseType.easeInOutBounce) ? EaseInOutBounce(t) : t);
+			current = from + (to - from) * (Equals(args["easetype"], EaseType.easeInOutBounce) ? EaseInOutBounce(t) : t);
 		}
 		if (t >= 1 && !pingPong) Drop();
 	}
