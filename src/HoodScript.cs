@@ -143,6 +143,7 @@ public class HoodScript : MonoBehaviour
 		// adds nothing.
 		if (mytime <= 0) {// time over
 			if(raycastObj.currentPassengers >= 1){
+				PlayerPrefs.SetInt("Passenger", passengersDroped);
 				endPosition = true;
 			}else{
 				gameOver = true;

@@ -4,6 +4,7 @@ using UnityEngine;
 /// Camera follow that keeps "distance" behind and "height" above the object tagged "Player", easing
 /// toward its yaw and height.
 /// </summary>
+[AddComponentMenu("Camera-Control/Smooth Follow")]
 public class SmoothFollowCSharp : MonoBehaviour
 {
     public Transform target;
@@ -13,7 +14,6 @@ public class SmoothFollowCSharp : MonoBehaviour
     public float heightDamping = 2f;
     public float rotationDamping = 3f;
 
-    [AddComponentMenu("Camera-Control/Smooth Follow")]
     private void Start()
     {
         tempObj = GameObject.FindGameObjectWithTag("Player");
@@ -22,7 +22,7 @@ public class SmoothFollowCSharp : MonoBehaviour
     private void LateUpdate()
     {
         // Refreshed every frame from tempObj, so a missing Player object stops following.
-        target = tempObj.transform;
+        target = tempObj ? tempObj.transform : null;
         if (!(target))
             return;
 

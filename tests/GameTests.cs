@@ -241,6 +241,7 @@ public class GameTests {
 		var complete = Play("drive 0 20 0", "wait 3", "drive 0 60 0", "wait 300.02", "show");
 		Assert.Contains("Level Complete", complete);
 		Assert.Contains("Earning: 100 $", complete);
+		Assert.Contains("Passengers: 1", complete);
 	}
 
 	[Fact]

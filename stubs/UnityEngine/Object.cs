@@ -132,6 +132,7 @@ namespace UnityEngine {
 	public class HideInInspector : Attribute {
 	}
 
+	[AttributeUsage(AttributeTargets.Class)]
 	public class AddComponentMenu : Attribute {
 		public AddComponentMenu(string menuName) {
 		}
