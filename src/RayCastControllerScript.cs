@@ -49,13 +49,13 @@ public class RayCastControllerScript : MonoBehaviour
             GetComponentInParent<BoxCollider>().isTrigger = true;
             // Freezing the body and making the collider a trigger holds the bus in place for the 3
             // seconds before LeaveForDestination undoes both.
-            base.GetComponentInParent<Rigidbody>().isKinematic = true;
+            GetComponentInParent<Rigidbody>().isKinematic = true;
             Invoke("LeaveForDestination", 3f);
         }
 
         // A pickup frame falls through to here, but its ray hit cannot also carry the EndPoint
         // tag.
-        if (!(raycastHit.collider.tag == "EndPoint"))
+        if (raycastHit.collider.tag != "EndPoint")
             return;
         angle = Vector3.Angle(raycastHit.transform.forward, transform.forward);
         if (angle >= 10f)
@@ -68,14 +68,14 @@ public class RayCastControllerScript : MonoBehaviour
         ActivitiesOnPassengerDrop();
         raycastHit.collider.gameObject.SetActive(false);
         transform.parent.GetComponentInChildren<PassengersControllingScript>().GeneratePassenger();
-        base.GetComponentInParent<Rigidbody>().isKinematic = true;
+        GetComponentInParent<Rigidbody>().isKinematic = true;
         hoodObj.ResetPassengerTimeText();
         Invoke("LeaveForDestination", 3f);
     }
 
     private void LeaveForDestination()
     {
-        base.GetComponentInParent<Rigidbody>().isKinematic = false;
+        GetComponentInParent<Rigidbody>().isKinematic = false;
         GetComponentInParent<BoxCollider>().isTrigger = false;
     }
 

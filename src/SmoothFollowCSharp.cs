@@ -23,7 +23,7 @@ public class SmoothFollowCSharp : MonoBehaviour
     {
         // Refreshed every frame from tempObj, so a missing Player object stops following.
         target = tempObj ? tempObj.transform : null;
-        if (!(target))
+        if (!target)
             return;
 
         float wantedRotationAngle = target.eulerAngles.y;
