@@ -123,14 +123,14 @@ public class CarChange : MonoBehaviour {
 	/// </summary>
 	void setAllGameObjectFalse(GameObject[] mlist){
 		for (int i = 0; i < mlist.Length; i++) {
-			carList [i].gameObject.SetActive (false);
+			carList [i].SetActive (false);
 			Car_Prices[i].gameObject.SetActive(false);
 			car_details[i].gameObject.SetActive(false);
 		}
 	}
 
 	void setGameObjectActive(GameObject[] mlist, int n){
-		carList [n].gameObject.SetActive(true);
+		carList [n].SetActive(true);
 		Car_Prices[n].gameObject.SetActive(true);
 		car_details[n].gameObject.SetActive(true);
 	}

@@ -60,7 +60,7 @@ public class GameManager : MonoBehaviour {
 		parkingPoints [levelpref - 1].SetActive(true);
 
 		//child pedestrian setting
-		currentLevel = parkingPoints[levelpref - 1].gameObject;
+		currentLevel = parkingPoints[levelpref - 1];
 		for (int i = 0; i < currentLevel.transform.childCount; i++) {
 			childPassengers.Add(currentLevel.transform.GetChild(i).gameObject);
 			// All passengers of the level start hidden. Start then reveals only the first, and

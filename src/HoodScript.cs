@@ -98,10 +98,10 @@ public class HoodScript : MonoBehaviour
 			// The drop timer runs only while a passenger is on board.
 			if(picDone){
 				passengerTime = passengerTime - Time.deltaTime;
-				passengerDropTime.GetComponent<Text>().text = (int)passengerTime +" sec";
+				passengerDropTime.text = (int)passengerTime +" sec";
 				if(passengerTime < 11){
 					iTween.ScaleTo(passengerDropTime.gameObject, iTween.Hash("x", 1.5f , "y", 1.5f ,"easetype", iTween.EaseType.linear, "looptype",iTween.LoopType.pingPong));
-					passengerDropTime.GetComponent<Text>().color = Color.red;
+					passengerDropTime.color = Color.red;
 				}
 				if(passengerTime <= 0){
 					iTween.MoveTo(passengerMissed,iTween.Hash ("x",0f,"easetype",iTween.EaseType.easeInOutBounce,"looptype",iTween.LoopType.none,"islocal",true));
@@ -281,7 +281,7 @@ public class HoodScript : MonoBehaviour
 	}
 
 	public void ResetPassengerTimeText(){
-		passengerDropTime.GetComponent<Text>().color = Color.green;
+		passengerDropTime.color = Color.green;
 		passengerDropTime.transform.localScale = new Vector3(1,1,1);
 		iTween.Stop(passengerDropTime.gameObject);
 

@@ -37,7 +37,7 @@ public class LevelSelection : MonoBehaviour {
 	void unlockLevels(int num){
 		// levelButton needs at least as many entries as the unlocked count.
 		for (int i = 0; i < num; i++) {
-			levelButton [i].GetComponent<Button> ().interactable = true;
+			levelButton [i].interactable = true;
 		}
 	}
 	

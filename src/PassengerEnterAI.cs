@@ -37,9 +37,9 @@ public class PassengerEnterAI : MonoBehaviour {
 		}
 	}
 	void OnTriggerEnter (Collider other) {
-		if (other.GetComponent<Collider>().tag == targetTagName) {
+		if (other.tag == targetTagName) {
             // Disappears on reaching the target, which ends this passenger's boarding.
-            transform.gameObject.SetActive(false);
+            gameObject.SetActive(false);
 		}
 	}
 }

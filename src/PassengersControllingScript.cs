@@ -11,7 +11,7 @@ public class PassengersControllingScript : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        if (other.GetComponent<Collider>().tag == "Passengers") {            
+        if (other.tag == "Passengers") {            
 
 			m_tempPassenger = other.gameObject;
 		   
@@ -24,6 +24,6 @@ public class PassengersControllingScript : MonoBehaviour
         Destroy(m_tempPassenger.GetComponent<PassengerEnterAI>());
         m_tempPassenger.AddComponent<PassengerExitAI>();
         m_tempPassenger.transform.position = transform.position;
-        m_tempPassenger.transform.gameObject.SetActive(true);
+        m_tempPassenger.SetActive(true);
     }
 }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Casts a ray straight down from this object each frame and reacts to the marker the bus sits
@@ -63,7 +62,7 @@ public class RayCastControllerScript : MonoBehaviour
         GetComponentInParent<BoxCollider>().isTrigger = true;
         hoodObj.picDone = false;
         hoodObj.passengerTime = hoodObj.mytime > hoodObj.passengerTime ? 80f : hoodObj.mytime;
-        hoodObj.passengerDropTime.GetComponent<Text>().text = "00:00 sec";
+        hoodObj.passengerDropTime.text = "00:00 sec";
         currentPassengers++;
         ActivitiesOnPassengerDrop();
         raycastHit.collider.gameObject.SetActive(false);
