@@ -38,7 +38,7 @@ public class GameManager : MonoBehaviour {
 			parkingPoints.Add (parkingPoint.transform.GetChild(i).gameObject);
 		}
 
-		// vihecle select 
+		// vehicle select 
 		if(PlayerPrefs.GetInt("Vehicle") == 1){
 			Vehicle = vehicles[0];
 			Vehicle.SetActive(true);
@@ -49,7 +49,7 @@ public class GameManager : MonoBehaviour {
 			Vehicle = vehicles[2];
 			Vehicle.SetActive(true);
 		}
-		// car spwaning 
+		// car spawning 
 		Vehicle.transform.position =  spawnPoints [levelpref - 1].transform.position;
 		Vehicle.transform.rotation = spawnPoints [levelpref - 1].transform.rotation;
 

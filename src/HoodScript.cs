@@ -282,7 +282,7 @@ public class HoodScript : MonoBehaviour
 
 	public void ResetPassengerTimeText(){
 		passengerDropTime.color = Color.green;
-		passengerDropTime.transform.localScale = new Vector3(1,1,1);
+		passengerDropTime.transform.localScale = Vector3.one;
 		iTween.Stop(passengerDropTime.gameObject);
 
 	}

@@ -19,6 +19,10 @@ namespace UnityEngine {
 			get { return new Vector3(0, 0, 1); }
 		}
 
+		public static Vector3 one {
+			get { return new Vector3(1, 1, 1); }
+		}
+
 		internal float magnitude {
 			get { return MathF.Sqrt(Dot(this, this)); }
 		}
