@@ -34,10 +34,6 @@ namespace UnityEngine {
 			transform = AddComponent<Transform>();
 		}
 
-		public GameObject gameObject {
-			get { return this; }
-		}
-
 		internal bool activeInHierarchy {
 			get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
